@@ -20,7 +20,7 @@ namespace Siemens.ProcessHistorian.Common.Data
 
             // Trailing zeros are padding and must be stripped before decoding, or they would
             // decode as extra NUL characters and fail the length check.
-            string convertedStrig = Encoding.UTF8.GetString(value.RemoveEndingZeros());
+            string convertedStrig = System.Text.Encoding.UTF8.GetString(value.RemoveEndingZeros());
 
             // only one chracter allowed ==> check if length is one and string one unicode character
             if (convertedStrig.Length < 1 || convertedStrig.Length > 2)
@@ -58,7 +58,7 @@ namespace Siemens.ProcessHistorian.Common.Data
         {
             value.GetValidatedFixedLenghtUtf8ByteArray();
 
-            return Encoding.UTF8.GetString(value.RemoveEndingZeros());
+            return System.Text.Encoding.UTF8.GetString(value.RemoveEndingZeros());
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace Siemens.ProcessHistorian.Common.Data
                 }
             }
 
-            return Encoding.UTF8.GetBytes(value).GetValidatedFixedLenghtUtf8ByteArray();
+            return System.Text.Encoding.UTF8.GetBytes(value).GetValidatedFixedLenghtUtf8ByteArray();
         }
 
         /// <summary>

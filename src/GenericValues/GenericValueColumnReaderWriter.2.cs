@@ -1,7 +1,6 @@
 namespace Siemens.ProcessHistorian.Common.Data.GenericValues
 {
   using System;
-  using Siemens.ProcessHistorian.Common.Data.Implementation;
   using Siemens.ProcessHistorian.Common.Interfaces.Enums;
 
   /// <summary>

@@ -1,3 +1,4 @@
+using Siemens.ProcessHistorian.Common.Data.Enumerations;
 using Siemens.ProcessHistorian.Common.Data.Interfaces;
 using Siemens.ProcessHistorian.Common.Data.Internal;
 
@@ -11,5 +12,17 @@ namespace Siemens.ProcessHistorian.Common.Data.GenericValues
         /// <inheritdoc />
         public HmiLoggedAlarmStateSplitter()
             : base(null) { }
+
+        /// <inheritdoc />
+        protected override IGenericValue CreateNewGenericValue(IHmiLoggedAlarmState source)
+        {
+            return new GenericValue(GenericValueKind.Normal) { ValueSeriesId = source.LoggedAlarmId, Timestamp = source.Timestamp };
+        }
+
+        /// <inheritdoc />
+        protected override IHmiLoggedAlarmState CreateNewObject()
+        {
+            return new HmiLoggedAlarmState();
+        }
     }
 }

@@ -1,15 +1,7 @@
-using Siemens.ProcessHistorian.Common.Data.GenericValues;
-using Siemens.ProcessHistorian.Common.Data.Interfaces;
 using System;
 
-namespace Siemens.ProcessHistorian.Common.Data.GenericValues
+namespace Siemens.ProcessHistorian.Common.Data
 {
-    #region ComposerCode
-    public delegate void ComposerDelegate<T>(T target, IGenericValue genericValue);
-    #endregion
-    #region SplitterCode
-    public delegate void SplitterDelegate<T>(T source, IGenericValue genericValue);
-    #endregion
     /// <summary>
     /// The named bits occupy the high end of the byte; bits 0 to 2 and bit 4 have no name. Test
     /// them by masking, since several can be set together.

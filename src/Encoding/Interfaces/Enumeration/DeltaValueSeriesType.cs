@@ -1,0 +1,6 @@
+namespace Siemens.ProcessHistorian.Common.Data.Encoding.Interfaces.Enumeration
+{
+  public enum DeltaValueSeriesType
+  {
+  }
+}

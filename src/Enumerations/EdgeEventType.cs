@@ -1,0 +1,9 @@
+namespace Siemens.ProcessHistorian.Common.Data.Enumerations
+{
+    public enum EdgeEventType
+    {
+        None,
+        Rising,
+        Falling
+    }
+}

@@ -1,0 +1,7 @@
+namespace Siemens.ProcessHistorian.Common.Data.Enumerations
+{
+    public enum PersistableType
+    {
+        RTDataType
+    }
+}

@@ -1,0 +1,6 @@
+namespace Siemens.ProcessHistorian.Common.Data.Enumerations
+{
+    public enum SegmentState
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Siemens.ProcessHistorian.Common.Data.Interfaces
+{
+	public interface IPersistableRTData
+	{
+	}
+}

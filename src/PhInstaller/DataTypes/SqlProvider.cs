@@ -1,0 +1,7 @@
+namespace PhInstaller.DataTypes
+{
+    public enum SqlProvider
+    {
+        UndefinedDb
+    }
+}

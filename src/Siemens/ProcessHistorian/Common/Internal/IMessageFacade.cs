@@ -1,0 +1,6 @@
+namespace Siemens.ProcessHistorian.Common.Internal
+{
+    public interface IMessageFacade
+    {
+    }
+}
