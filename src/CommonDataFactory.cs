@@ -350,7 +350,7 @@ namespace Siemens.ProcessHistorian.Common.Data
 		/// </summary>
 		public static IDataPointInternalWinccTagValue CreateDataPointInternalWinccTagValue()
 		{
-			return new DataPointInternalWinccTagValue() { Value = CreateAnyTypeInternal(new WinccTagValue(),DataType.WinccTagValueUnknown) };
+			return new DataPointInternalWinccTagValue() { Value = CreateAnyTypeInternal<IWinccTagValue>(new WinccTagValue(), DataType.WinccTagValueUnknown) };
 		}
 		#endregion ICommonDataFactoryPublicInterface
 	}
