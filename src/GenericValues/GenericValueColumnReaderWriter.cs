@@ -346,7 +346,7 @@ namespace Siemens.ProcessHistorian.Common.Data.GenericValues
             new GenericValueColumnReaderWriter<bool, bool>("Bool", DataType.Bool, Convert.ToBoolean, Convert.ToBoolean),
             new GenericValueColumnReaderWriter<sbyte, short>("SInt", DataType.SInt, Convert.ToInt16, Convert.ToSByte),
             new GenericValueColumnReaderWriter<byte, byte>("USInt", DataType.USInt, Convert.ToByte, Convert.ToByte),
-            new GenericValueColumnReaderWriter<sbyte, byte>("Byte", DataType.Byte, signedByte => (Byte)(sbyte)signedByte, unsignedByte => (sbyte)(Byte)unsignedByte),
+            new GenericValueColumnReaderWriter<sbyte, byte>("Byte", DataType.Byte8, signedByte => (Byte)(sbyte)signedByte, unsignedByte => (sbyte)(Byte)unsignedByte),
             new GenericValueColumnReaderWriter<short, short>("Int", DataType.Int, Convert.ToInt16, Convert.ToInt16),
             new GenericValueColumnReaderWriter<ushort, int>("UInt", DataType.UInt, Convert.ToInt32, Convert.ToUInt16),
 
