@@ -30,6 +30,8 @@ namespace Siemens.ProcessHistorian.Common.Data
 			string dbUser, string password, SqlProvider sqlProvider) :
 				this(sqlServer, database, sqlProvider)
 		{
+			SetDbUser(dbUser);
+			SetPassword(password);
 		}
 
 		public DatabaseConnectionInfo(string sqlServer, string database) :
