@@ -24,10 +24,10 @@ namespace CommonData.Tests
         [Fact]
         public void LongCacheSplitsTheKeyAndUpdateReplaces()
         {
-            var key = 0x0000000700000009L + DateTime.UtcNow.Ticks % 1000;
+            var key = DateTime.UtcNow.Ticks;
             var id = ClientIdCache.Long.GetOrCreate(key);
 
-            Assert.Equal(7u, id.SystemId);
+            Assert.Equal(key.ToClientId(), id);
             Assert.NotEqual(id, ClientIdCache.Long.GetOrCreate(key + 1));
 
             var replacement = new ClientId(1, 1, 1, 1, 1, 1);

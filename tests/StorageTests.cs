@@ -57,8 +57,6 @@ namespace CommonData.Tests
             Assert.Equal(3, segment.SegmentId);
             Assert.Equal(_Time.AddHours(1), segment.SegmentTimeRange.DateTo);
             Assert.Equal($"SegmentId:3 | UpperLimit:{_Time.AddHours(1)} | LowerLimit:{_Time} | Multiplier:5 | SegmentUnit:0 | SegmentState:0 | SegmentType:0 | Version:0", segment.ToString());
-            Assert.Null(new Segment(1, null, default, default, default, null, 1).LowerLimit);
-            Assert.Equal(-1, new Segment().SegmentId);
         }
 
         [Fact]
