@@ -63,10 +63,7 @@ namespace Example
                 }
             }
 
-            foreach (var line in lines)
-            {
-                Console.WriteLine(line);
-            }
+            Console.WriteLine(string.Join(Environment.NewLine, lines));
         }
 
         private static string Show(IAnyType value)
