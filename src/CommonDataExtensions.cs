@@ -38,8 +38,8 @@ namespace Siemens.ProcessHistorian.Common.Data
 
         /// <summary>
         /// Compares the typed contents. Values with different ValueType, or that cannot be read as
-        /// T, are never equal. Binary is compared byte by byte because default equality on arrays
-        /// compares references only.
+        /// T, are never equal. Binary and Symbol are compared byte by byte because default equality
+        /// on arrays compares references only.
         /// </summary>
         public static bool EqualsWithReferenceCheck<T>(this IAnyType value1, IAnyType value2)
         {
@@ -70,7 +70,7 @@ namespace Siemens.ProcessHistorian.Common.Data
                 return false;
             }
 
-            if (value1.ValueType == DataType.Binary)
+            if (value1.ValueType == DataType.Binary || value1.ValueType == DataType.Symbol)
             {
                 if (ReferenceEquals(value1Typed, null))
                 {

@@ -54,6 +54,7 @@ namespace Siemens.ProcessHistorian.Common.Data
 		public DatabaseConnectionInfo(string sqlServer, SqlProvider sqlProvider)
 		{
 			_SqlServer = sqlServer;
+			Instance = sqlServer != null && sqlServer.Contains(@"\") ? sqlServer.Split('\\')[1] : null;
 			SqlProvider = sqlProvider;
 		}
 

@@ -60,6 +60,7 @@ namespace CommonData.Tests
 
             Assert.Equal(Enumerable.Range(0, 49), values.Select(v => v.Index0).OrderBy(i => i));
             Assert.True(original.Equals(splitter.Compose(values)));
+            Assert.True(splitter.Compose(values).Equals(original));
         }
 
         [Fact]

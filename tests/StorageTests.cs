@@ -23,6 +23,8 @@ namespace CommonData.Tests
             Assert.Equal(@"srv\inst", info.DataSource);
             Assert.Equal("srv", info.Observer);
             Assert.Equal(@"Data Source=srv\inst;Initial Catalog=db;User ID=;Password=", info.ToString());
+            Assert.Equal(info.ToString(), new DatabaseConnectionInfo(info).ToString());
+            Assert.Equal(@"srv\inst", new DatabaseConnectionInfo(@"srv\inst").DataSource);
         }
 
         [Fact]

@@ -158,6 +158,8 @@ namespace CommonData.Tests
             Assert.False(AnyTypeFactory.CreateAnyTypeInt64(5).Equals(AnyTypeFactory.CreateAnyTypeTicks(5)));
             Assert.True(((IAnyType)null).EqualsWithReferenceCheck(null));
             Assert.False(AnyTypeFactory.CreateAnyTypeInt64(5).EqualsWithReferenceCheck(null));
+            Assert.True(AnyTypeFactory.CreateAnyTypeBy("x", DataType.Symbol).Equals(AnyTypeFactory.CreateAnyTypeBy("x", "Char")));
+            Assert.False(AnyTypeFactory.CreateAnyTypeBy("x", DataType.Symbol).Equals(AnyTypeFactory.CreateAnyTypeBy("y", DataType.Symbol)));
         }
 
         [Fact]

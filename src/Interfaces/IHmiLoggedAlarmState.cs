@@ -7,7 +7,7 @@ namespace Siemens.ProcessHistorian.Common.Data.Interfaces
 	/// <summary>
 	/// The data of one alarm state change.
 	/// </summary>
-	public interface IHmiLoggedAlarmState
+	public interface IHmiLoggedAlarmState : IEquatable<IHmiLoggedAlarmState>
 	{
 		ClientId LoggedAlarmId { get; set; }
 

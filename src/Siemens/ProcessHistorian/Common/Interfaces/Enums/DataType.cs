@@ -1,7 +1,7 @@
 namespace Siemens.ProcessHistorian.Common.Interfaces.Enums
 {
     /// <summary>
-    /// Type tag of a typed value. Aliases follow their member, so ToString() gives the member's name.
+    /// Type tag of a typed value. Aliases share their member's value; ToString() gives one of the value's names.
     /// </summary>
     public enum DataType : ushort
     {
