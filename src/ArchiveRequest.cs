@@ -78,8 +78,14 @@ namespace Siemens.ProcessHistorian.Common.Data
                 DataPoints?.Clear();
                 DataPoints = null;
 
+                EdgeEvents?.Clear();
+                EdgeEvents = null;
+
                 HmiLoggedAlarmStates?.Clear();
                 HmiLoggedAlarmStates = null;
+
+                WinccMessageValues?.Clear();
+                WinccMessageValues = null;
 
                 DataSourceSystemId = null;
                 DataSourceNodeId = null;

@@ -121,8 +121,7 @@ namespace Siemens.ProcessHistorian.Common.Data
                 return false;
             }
 
-            // value1.Value is dereferenced directly, so a null Value on the first tag throws
-            // instead of returning false.
+            // Value is a double, so it is never null here.
             if (value1.Value.Equals(value2.Value))
             {
                 if (value1.Quality.Equals(value2.Quality))

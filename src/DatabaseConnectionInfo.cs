@@ -181,7 +181,7 @@ namespace Siemens.ProcessHistorian.Common.Data
 		/// </summary>
 		private string GetSqlServerHost()
 		{
-			if (_SqlServer.Contains(@"\"))
+			if (_SqlServer != null && _SqlServer.Contains(@"\"))
 			{
 				return _SqlServer.Split('\\')[0];
 			}

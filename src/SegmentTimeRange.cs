@@ -35,14 +35,13 @@ namespace Siemens.ProcessHistorian.Common.Data
         public DateTimeOffset? DateTo { get; set; }
 
         /// <summary>
-        /// Gives [from, to] as strings; a missing bound becomes a null entry. Formatting uses the
-        /// current culture.
+        /// Gives [from, to] as round-trip ("o") strings; a missing bound becomes a null entry.
         /// </summary>
         public List<string> GetSplit()
         {
             var list = new List<string>();
-            list.Add(DateFrom?.ToString());
-            list.Add(DateTo?.ToString());
+            list.Add(DateFrom?.ToString("o"));
+            list.Add(DateTo?.ToString("o"));
             return list;
         }
 

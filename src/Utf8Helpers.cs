@@ -7,9 +7,9 @@ namespace Siemens.ProcessHistorian.Common.Data
     {
         /// <summary>
         /// Accepts at most 4 bytes that decode, after trailing zeros are stripped, to exactly one
-        /// BMP character or one surrogate pair. Returns the bytes zero-padded to length 4. A null
-        /// array throws NullReferenceException, and an empty array throws IndexOutOfRangeException
-        /// in RemoveEndingZeros.
+        /// BMP character or one surrogate pair; malformed UTF-8 throws DecoderFallbackException.
+        /// Returns the bytes zero-padded to length 4. A null array throws NullReferenceException,
+        /// and an empty array throws IndexOutOfRangeException in RemoveEndingZeros.
         /// </summary>
         public static byte[] GetValidatedFixedLenghtUtf8ByteArray(this byte[] value)
         {
@@ -20,7 +20,7 @@ namespace Siemens.ProcessHistorian.Common.Data
 
             // Trailing zeros are padding and must be stripped before decoding, or they would
             // decode as extra NUL characters and fail the length check.
-            string convertedStrig = System.Text.Encoding.UTF8.GetString(value.RemoveEndingZeros());
+            string convertedStrig = new UTF8Encoding(false, true).GetString(value.RemoveEndingZeros());
 
             // only one chracter allowed ==> check if length is one and string one unicode character
             if (convertedStrig.Length < 1 || convertedStrig.Length > 2)

@@ -111,6 +111,12 @@ namespace CommonData.Tests
             Assert.Equal(values.Select(v => v.GetValueAsObject()), read.Select(v => v.Value.GetValueAsObject()));
             Assert.Equal((byte)InternalFlags.NaN, read[3].InternalFlags);
             Assert.Equal((byte)InternalFlags.PositiveInfinity, read[4].InternalFlags);
+
+            read[3].Value = CommonDataFactory.CreateAnyType(5.0f, DataType.Real);
+            read[3].InternalFlags |= (byte)InternalFlags.Merged;
+            var rewritten = WriteAndReadBack(read[3]).Single();
+            Assert.Equal(5.0f, rewritten.Value.GetValue<float>());
+            Assert.Equal((byte)InternalFlags.Merged, rewritten.InternalFlags);
         }
 
         [Fact]

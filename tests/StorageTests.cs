@@ -71,6 +71,8 @@ namespace CommonData.Tests
             Assert.Equal(new List<string> { null, null }, new SegmentTimeRange().GetSplit());
             Assert.Null(SegmentTimeRange.FromSplit(new List<string> { "null", "" }).DateFrom);
             Assert.Equal(_Time, SegmentTimeRange.FromSplit(new List<string> { null, _Time.ToString(CultureInfo.CurrentCulture) }).DateTo);
+            var precise = _Time.AddMilliseconds(250);
+            Assert.Equal(precise, SegmentTimeRange.FromSplit(new SegmentTimeRange(null, precise).GetSplit()).DateTo);
         }
 
         // J20

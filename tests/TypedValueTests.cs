@@ -242,6 +242,8 @@ namespace CommonData.Tests
             Assert.Equal(57, CHROMDataTypeMapping.DefaultColumnsTypes.Count);
             Assert.Equal("DATETIME", CHROMDataTypeMapping.DefaultColumnsTypes["ACKNOWLEDGEMENTTIME"]);
             Assert.Equal(27, CHROMDataTypeMapping.ChromTypeSqlTypeMapping.Count);
+            Assert.Equal("binary(24)", CHROMDataTypeMapping.ChromTypeSqlTypeMapping[CHROMDataTypeMapping.DefaultColumnsTypes["CONNECTION"]]);
+            Assert.Equal("varbinary(max)", CHROMDataTypeMapping.ChromTypeSqlTypeMapping["BINARY"]);
             Assert.Equal(System.Data.SqlDbType.Bit, CHROMDataTypeMapping.DataTypeToSqlDbType[DataType.Bool]);
 
             Assert.True(DataType.WORD.IsWinccType());

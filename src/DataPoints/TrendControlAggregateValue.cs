@@ -41,8 +41,7 @@ namespace Siemens.ProcessHistorian.Common.Data.DataPoints
             set { TimestampMaxValueUtcTick = value.UtcTicks; }
         }
         /// <summary>
-        /// Equality goes through the interface helper, but GetHashCode stays reference-based, so
-        /// instances that compare equal can land in different hash buckets.
+        /// Equality goes through the interface helper; GetHashCode uses some of the fields it compares.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -50,7 +49,7 @@ namespace Siemens.ProcessHistorian.Common.Data.DataPoints
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return HashCode.Combine(Quality, IntervalRangeTicks, AggregateValueCountValue, RangeEnd, TimestampMinValueUtcTick, TimestampMaxValueUtcTick);
         }
 
         /// <summary>

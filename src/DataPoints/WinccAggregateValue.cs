@@ -44,8 +44,7 @@ namespace Siemens.ProcessHistorian.Common.Data.DataPoints
             set { TimestampMaxValueUtcTick = value.UtcTicks; }
         }
         /// <summary>
-        /// Equals uses the interface helper while GetHashCode stays the base reference hash, so
-        /// don't rely on these as hash keys.
+        /// Equals uses the interface helper; GetHashCode uses some of the fields it compares.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -53,7 +52,7 @@ namespace Siemens.ProcessHistorian.Common.Data.DataPoints
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return HashCode.Combine(AggregateId, Flags, Quality, IntervalRangeTicks, AggregateValueCountValue, RangeEnd, TimestampMinValueUtcTick, TimestampMaxValueUtcTick);
         }
 
         public override string ToString()

@@ -26,8 +26,7 @@ namespace Siemens.ProcessHistorian.Common.Data.DataPoints
         }
 
         /// <summary>
-        /// Equals goes through the interface helper while the hash stays reference-based, so equal
-        /// values can have different hashes.
+        /// Equals goes through the interface helper; the hash is built from the same fields.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -36,7 +35,7 @@ namespace Siemens.ProcessHistorian.Common.Data.DataPoints
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return HashCode.Combine(Value, Quality, Flags, SourceTimestamp);
         }
 
         public override string ToString()

@@ -160,14 +160,14 @@ namespace Siemens.ProcessHistorian.Common.Data.Enumerations
             { "LSTRING", "nvarchar(max)" },
             { "LTEXT", "nvarchar(max)" },
             { "CHAR", "nvarchar(2)" },
-            { "BYTE", "tinyint" },
+            { "BYTE", "smallint" },
             { "WORD", "smallint" },
             { "DWORD", "int" },
             { "LWORD", "bigint" },
-            { "BINARY", "varbinary" },
+            { "BINARY", "varbinary(max)" },
             { "RAW", "varbinary(max)" },
             { "UUID", "uniqueidentifier" },
-            { "REF", "binary[24]" },
+            { "REF", "binary(24)" },
             { "ARRAY", "XML" },
             { "DYNARRAY", "XML" }
         };

@@ -145,7 +145,8 @@ namespace Siemens.ProcessHistorian.Common.Data.GenericValues
         /// </summary>
         private static byte GetInternalFlags(IGenericValue genericValue)
         {
-            var internalFlags = (InternalFlags)genericValue.InternalFlags;
+            var specialValueFlags = Data.InternalFlags.NaN | Data.InternalFlags.NegativeInfinity | Data.InternalFlags.PositiveInfinity;
+            var internalFlags = (InternalFlags)genericValue.InternalFlags & ~specialValueFlags;
             var anyType = genericValue.Value;
             if (anyType is null) { return (byte)internalFlags; }
 
@@ -157,9 +158,8 @@ namespace Siemens.ProcessHistorian.Common.Data.GenericValues
                 UpdateInternalFlag(value, double.NegativeInfinity, ref internalFlags, Data.InternalFlags.NegativeInfinity);
                 UpdateInternalFlag(value, double.PositiveInfinity, ref internalFlags, Data.InternalFlags.PositiveInfinity);
 
-                // Existing flags read from the database also trigger the reset to zero, even when
-                // the current value is finite.
-                if (internalFlags != 0)
+                // The special-value flags come from the current value alone; other flags are kept.
+                if ((internalFlags & specialValueFlags) != 0)
                 {
                     genericValue.Value = CommonDataFactory.CreateAnyType(0.0, anyType.ValueType);
                 }
@@ -173,7 +173,7 @@ namespace Siemens.ProcessHistorian.Common.Data.GenericValues
                 UpdateInternalFlag(value, float.NegativeInfinity, ref internalFlags, Data.InternalFlags.NegativeInfinity);
                 UpdateInternalFlag(value, float.PositiveInfinity, ref internalFlags, Data.InternalFlags.PositiveInfinity);
 
-                if (internalFlags != 0)
+                if ((internalFlags & specialValueFlags) != 0)
                 {
                     genericValue.Value = CommonDataFactory.CreateAnyType(0.0f, anyType.ValueType);
                 }

@@ -1037,12 +1037,14 @@ namespace Siemens.ProcessHistorian.Common.Data.Internal
 					return false;
 				case DataType.S7Any:
 				case DataType.S7AnyArray:
+				case DataType.Binary:
+				case DataType.Symbol:
 					// compare the values as byte arrays
 					byte[] expectedValues = expected.GetValue<byte[]>();
 					byte[] actualValues = actual.GetValue<byte[]>();
 					if (expectedValues != null)
 					{
-						return expectedValues.SequenceEqual(actualValues);
+						return actualValues != null && expectedValues.SequenceEqual(actualValues);
 					}
 					return actualValues == null;
 				case DataType.Single:
@@ -1058,7 +1060,7 @@ namespace Siemens.ProcessHistorian.Common.Data.Internal
 				case DataType.Variant:
 				case DataType.VariantArray:
 				case DataType.Reference:
-					return expected.GetValueAsObject() == actual.GetValueAsObject();
+					return StructuralComparisons.StructuralEqualityComparer.Equals(expected.GetValueAsObject(), actual.GetValueAsObject());
 			}
 
 			// if value types are not supported; compare as strings
