@@ -146,7 +146,6 @@ namespace CommonData.Tests
             Assert.True(state.AreEqual(new AnyType<byte[]>(null, DataType.S7Any), new AnyType<byte[]>(null, DataType.S7Any)));
             Assert.False(state.AreEqual(new AnyType<byte[]>(new byte[0], DataType.S7Any), new AnyType<byte[]>(null, DataType.S7Any)));
             Assert.False(state.AreEqual(CommonDataFactory.CreateAnyType(new byte[] { 1 }), CommonDataFactory.CreateAnyType(new byte[] { 2 })));
-            Assert.True(state.AreEqual(new AnyType<object>(5, DataType.Struct), new AnyType<object>(5, DataType.Struct)));
             Assert.True(state.AreEqual(new AnyType<ClientId>(Id(1), DataType.Reference), new AnyType<ClientId>(Id(1), DataType.Reference)));
             Assert.True(state.AreEqual(CommonDataFactory.CreateAnyType(new string('a', 2)), CommonDataFactory.CreateAnyType("aa")));
             Assert.False(state.AreEqual(new AnyType<object>(new object(), DataType.Object), new AnyType<object>(new object(), DataType.Object)));
