@@ -49,7 +49,6 @@ namespace CommonData.Tests
             return state;
         }
 
-        // J7
         [Fact]
         public void StateSplitsAndComposesBack()
         {
@@ -114,7 +113,6 @@ namespace CommonData.Tests
             Assert.Throws<ArgumentNullException>(() => new PropertySplitter<IHmiLoggedAlarmState>(0, (s, v) => { }, null));
         }
 
-        // J8
         [Fact]
         public void StatesAreEqualByTheirTextsAndValues()
         {
@@ -172,7 +170,6 @@ namespace CommonData.Tests
             Assert.False(new HmiLoggedAlarmState().HasComments);
         }
 
-        // J9
         private static MessageFacade Facade(HmiLoggedAlarmState state, int lcid) =>
             new MessageFacade(state, new MessageMappingInfo(Id(50), Guid.NewGuid(), Id(60), Guid.NewGuid(), 2, Id(70), Guid.NewGuid(), true), lcid);
 

@@ -70,7 +70,6 @@ namespace CommonData.Tests
             return value;
         }
 
-        // J5
         [Fact]
         public void GenericValueGoesThroughATableAndBack()
         {
@@ -152,7 +151,6 @@ namespace CommonData.Tests
             Assert.Equal((short)DataType.Bool, parameters[Array.IndexOf(names, "DataTypeId")].Value);
         }
 
-        // J4
         [Fact]
         public void DataPointBecomesAGenericValue()
         {

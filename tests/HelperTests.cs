@@ -10,7 +10,6 @@ namespace CommonData.Tests
 {
     public class HelperTests
     {
-        // J11
         [Fact]
         public void QualityClassIsReadFromBits7And6()
         {
@@ -43,7 +42,6 @@ namespace CommonData.Tests
                 new[] { CHROMQuality.Bad, CHROMQuality.Uncertain, CHROMQuality.Good, CHROMQuality.GoodCascade, (CHROMQuality)9 }.Select(StatusCodeUtility.GetStatusCodeFor));
         }
 
-        // J12
         [Fact]
         public void OneCharacterBecomesFourUtf8BytesAndBack()
         {
@@ -64,7 +62,6 @@ namespace CommonData.Tests
             Assert.Throws<ArgumentOutOfRangeException>(() => new byte[] { 0x61, 0, 0, 0, 0 }.GetValidatedFixedLenghtUtf8ByteArray());
         }
 
-        // J15
         [Fact]
         public void QueryTargetsFollowTheTwoLowBits()
         {
@@ -88,7 +85,6 @@ namespace CommonData.Tests
             Assert.Throws<ArgumentException>(() => parts.ToList());
         }
 
-        // J21
         private class TrickleStream : MemoryStream
         {
             public TrickleStream(byte[] data) : base(data) { }

@@ -6,7 +6,6 @@ namespace CommonData.Tests
 {
     public class IdTests
     {
-        // J13
         [Fact]
         public void CacheGivesOneClientIdPerKey()
         {
@@ -35,7 +34,6 @@ namespace CommonData.Tests
             Assert.Same(replacement, ClientIdCache.Long.GetOrCreate(key));
         }
 
-        // J14
         [Fact]
         public void DataSourceIdsAreEqualByTheirParts()
         {

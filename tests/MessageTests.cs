@@ -18,7 +18,6 @@ namespace CommonData.Tests
         private static (int, int, int, int, DataType) Keys(IMessageGenericValue value) =>
             (value.Index0, value.Index1, value.Index2, value.Index3, value.Value?.ValueType ?? DataType.Unknown);
 
-        // J6
         [Fact]
         public void CommentBecomesAMessageValue()
         {
@@ -81,7 +80,6 @@ namespace CommonData.Tests
             Assert.Equal((5, 0, 66, 137, DataType.String), Keys(text));
         }
 
-        // J19
         private static DataRow Row(long? winccMessageId)
         {
             var table = new DataTable();

@@ -13,7 +13,6 @@ namespace CommonData.Tests
     {
         private static readonly DateTimeOffset _Time = new DateTimeOffset(2026, 12, 14, 10, 0, 0, TimeSpan.FromHours(1));
 
-        // J16
         [Fact]
         public void ServerIsComposedFromHostnameAndInstance()
         {
@@ -47,7 +46,6 @@ namespace CommonData.Tests
 #endif
         }
 
-        // J18
         [Fact]
         public void SegmentKeepsItsRangeAndClonesApart()
         {
@@ -75,7 +73,6 @@ namespace CommonData.Tests
             Assert.Equal(precise, SegmentTimeRange.FromSplit(new SegmentTimeRange(null, precise).GetSplit()).DateTo);
         }
 
-        // J20
         [Fact]
         public void DisposeEmptiesTheListsHandedIn()
         {

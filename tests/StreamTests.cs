@@ -32,7 +32,6 @@ namespace CommonData.Tests
             public void Dispose() { }
         }
 
-        // J10
         [Fact]
         public void AscendingStreamsMergeInOrder()
         {

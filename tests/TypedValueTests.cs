@@ -30,7 +30,6 @@ namespace CommonData.Tests
             Assert.False(Point("1.5").Equals(Point("2.5")));
         }
 
-        // J1
         [Fact]
         public void TextBecomesATypedValue()
         {
@@ -74,7 +73,6 @@ namespace CommonData.Tests
             Assert.Throws<NotSupportedException>(() => AnyTypeFactory.CreateAnyTypeWinccBy(tag, DataType.Double));
         }
 
-        // J2
         [Fact]
         public void FactoryInterfaceTagsEachValueAsItsNameSays()
         {
@@ -148,7 +146,6 @@ namespace CommonData.Tests
             Assert.Same(other, aggregatePoint.GetWinccAggregateValue());
         }
 
-        // J3
         [Fact]
         public void ValuesAreEqualByContentAndType()
         {
@@ -218,7 +215,6 @@ namespace CommonData.Tests
             Assert.False(((int?)3).EqualsWithReferenceCheck(4));
         }
 
-        // J17
         [Fact]
         public void MappedTypeNamesGiveTheMappedClrType()
         {
