@@ -1,5 +1,4 @@
 using System;
-using System.CodeDom.Compiler;
 using Siemens.ProcessHistorian.Common.Data.Interfaces;
 
 namespace Siemens.ProcessHistorian.Common.Data

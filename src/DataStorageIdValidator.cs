@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.CodeDom.Compiler;
 using System.Linq;
 
 namespace Siemens.ProcessHistorian.Common.Data

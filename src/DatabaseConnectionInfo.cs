@@ -1,4 +1,3 @@
-using System.CodeDom.Compiler;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using Siemens.ProcessHistorian.Common.Interfaces;

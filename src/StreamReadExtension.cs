@@ -1,4 +1,3 @@
-using System.CodeDom.Compiler;
 using System.IO;
 
 namespace Siemens.ProcessHistorian.Common.Data

@@ -1,5 +1,4 @@
 using System;
-using System.CodeDom.Compiler;
 using Siemens.ProcessHistorian.Common.Data;
 using Siemens.ProcessHistorian.Common.Data.Enumerations;
 using Siemens.ProcessHistorian.Common.Data.Internal;
