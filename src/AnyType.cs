@@ -79,7 +79,7 @@ namespace Siemens.ProcessHistorian.Common.Data
         /// </summary>
         public bool Equals(IAnyType other)
         {
-            return ((IAnyType)this).EqualsWithReferenceCheck<T>(other);
+            return this.EqualsWithReferenceCheck<T>(other);
         }
     }
 }

@@ -48,8 +48,8 @@ namespace Siemens.ProcessHistorian.Common.Data
         {
             // The quality class is held in bits 7..6, so (code & 0xC0) >> 6 gives 0 to 3. Example:
             // 0xC0 gives 3 and 0x80 gives 2.
-            return (((int)code & 0xC0) >> 6 == (int)CHROMQuality.Good) ||
-                   (((int)code & 0xC0) >> 6 == (int)CHROMQuality.GoodCascade);
+            return ((code & 0xC0) >> 6 == (int)CHROMQuality.Good) ||
+                   ((code & 0xC0) >> 6 == (int)CHROMQuality.GoodCascade);
         }
 
         /// <summary>
@@ -62,8 +62,8 @@ namespace Siemens.ProcessHistorian.Common.Data
         public static bool IsNotGood(ushort code)
         {
             // This is exactly the negation of IsGood, so uncertain and bad codes return true.
-            return (((int)code & 0xC0) >> 6 != (int)CHROMQuality.Good) &&
-                   !(((int)code & 0xC0) >> 6 == (int)CHROMQuality.GoodCascade);
+            return ((code & 0xC0) >> 6 != (int)CHROMQuality.Good) &&
+                   !((code & 0xC0) >> 6 == (int)CHROMQuality.GoodCascade);
         }
 
         /// <summary>
@@ -100,23 +100,23 @@ namespace Siemens.ProcessHistorian.Common.Data
         /// </returns>
         public static bool IsBad(ushort code)
         {
-            return (((int)code & 0xC0) >> 6 == (int)CHROMQuality.Bad);
+            return ((code & 0xC0) >> 6 == (int)CHROMQuality.Bad);
         }
 
         public static bool IsGoodCascade(ushort code)
         {
-            return (((int) code & 0xC0) >> 6 == (int) CHROMQuality.GoodCascade);
+            return ((code & 0xC0) >> 6 == (int) CHROMQuality.GoodCascade);
         }
 
         public static bool IsNotBad(ushort code)
         {
-            return (((int) code & 0xC0) >> 6 != (int) CHROMQuality.Bad);
+            return ((code & 0xC0) >> 6 != (int) CHROMQuality.Bad);
         }
 
         public static CHROMQuality GetChromQuality(ushort code)
         {
             // Always yields a value from 0 to 3; the lower six bits of the code are dropped.
-            return (CHROMQuality) ((int) (code & 0xC0) >> 6);
+            return (CHROMQuality) ((code & 0xC0) >> 6);
         }
 
         /// <summary>

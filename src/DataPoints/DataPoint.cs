@@ -41,7 +41,7 @@ namespace Siemens.ProcessHistorian.Common.Data.DataPoints
 
         public bool Equals(IDataPoint other)
         {
-            return ((IDataPoint)this).EqualsWithReferenceCheck(other);
+            return this.EqualsWithReferenceCheck(other);
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Siemens.ProcessHistorian.Common.Data.DataPoints
         /// </summary>
         public override bool Equals(object obj)
         {
-            return ((ITrendControlAggregateValue)this).EqualsWithReferenceCheck(obj as ITrendControlAggregateValue);
+            return this.EqualsWithReferenceCheck(obj as ITrendControlAggregateValue);
         }
         public override int GetHashCode()
         {

@@ -48,7 +48,7 @@ namespace Siemens.ProcessHistorian.Common.Data.DataPoints
         /// </summary>
         public override bool Equals(object obj)
         {
-            return ((IWinccAggregateValue)this).EqualsWithReferenceCheck(obj as IWinccAggregateValue);
+            return this.EqualsWithReferenceCheck(obj as IWinccAggregateValue);
         }
         public override int GetHashCode()
         {

@@ -30,7 +30,7 @@ namespace Siemens.ProcessHistorian.Common.Data.DataPoints
         /// </summary>
         public override bool Equals(object obj)
         {
-            return ((IWinccTagValue)this).EqualsWithReferenceCheck(obj as IWinccTagValue);
+            return this.EqualsWithReferenceCheck(obj as IWinccTagValue);
         }
 
         public override int GetHashCode()

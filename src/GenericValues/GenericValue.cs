@@ -193,7 +193,7 @@ namespace Siemens.ProcessHistorian.Common.Data.GenericValues
         {
             // A default timestamp is reported as no start, so Start and Timestamp differ only in
             // how "unset" is shown.
-            get => _TimeStamp == default ? null : (DateTimeOffset?)_TimeStamp;
+            get => _TimeStamp == default ? null : _TimeStamp;
 
             // Setting Start to null stores the default timestamp, which reads back as null.
             set => Timestamp = value ?? default;
