@@ -26,8 +26,7 @@ namespace Siemens.ProcessHistorian.Common.Data
         {
             // The cast does not check range; an integer with no named DataType member reaches the
             // default branch and throws NotImplementedException.
-            DataType typeConvertedDataType = (DataType)dataType;
-            return CreateAnyTypeBy(value, typeConvertedDataType);
+            return CreateAnyTypeBy(value, (DataType)dataType);
         }
 
         /// <summary>

@@ -52,13 +52,11 @@ namespace Siemens.ProcessHistorian.Common.Data
         /// </summary>
         public static SegmentTimeRange FromSplit(List<string> parList)
         {
-            DateTimeOffset? dateTo;
-
             DateTimeOffset? dateFrom = (parList.First() == "null" || string.IsNullOrEmpty(parList.First()))
                 ? new DateTimeOffset?()
                 : DateTimeOffset.Parse(parList.First());
 
-            dateTo = (parList[1] == "null" || string.IsNullOrEmpty(parList[1]))
+            DateTimeOffset? dateTo = (parList[1] == "null" || string.IsNullOrEmpty(parList[1]))
                 ? new DateTimeOffset?()
                 : DateTimeOffset.Parse(parList[1]);
             return new SegmentTimeRange(dateFrom, dateTo);

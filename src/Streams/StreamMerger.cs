@@ -29,9 +29,7 @@ namespace Siemens.ProcessHistorian.Common.Data.Streams
 
         public IEnumerator<T> GetEnumerator()
         {
-            IEnumerator<T> aEnum = _SourceA.GetEnumerator();
-            IEnumerator<T> bEnum = _SourceB.GetEnumerator();
-            return Merge(aEnum, bEnum, _OrderFunc);
+            return Merge(_SourceA.GetEnumerator(), _SourceB.GetEnumerator(), _OrderFunc);
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
@@ -58,7 +56,7 @@ namespace Siemens.ProcessHistorian.Common.Data.Streams
                 Exception threadAException = null;
                 Exception threadBException = null;
 
-                Thread TaskA = new Thread(() =>
+                Thread threadA = new Thread(() =>
                 {
                     try
                     {
@@ -70,7 +68,7 @@ namespace Siemens.ProcessHistorian.Common.Data.Streams
                     }
                 }
                 );
-                Thread TaskB = new Thread(() =>
+                Thread threadB = new Thread(() =>
                 {
                     try
                     {
@@ -83,14 +81,14 @@ namespace Siemens.ProcessHistorian.Common.Data.Streams
                 }
                 );
 
-                TaskA.Start();
-                TaskB.Start();
+                threadA.Start();
+                threadB.Start();
 
                 // Both joins finish before any exception is rethrown, so neither thread is still
                 // touching its enumerator. If both fail, only A's exception is raised, and the
                 // rethrow resets its stack trace.
-                TaskA.Join();
-                TaskB.Join();
+                threadA.Join();
+                threadB.Join();
 
                 if (threadAException != null)
                 {
