@@ -275,15 +275,15 @@ namespace Siemens.ProcessHistorian.Common.Data
 
 		public static IAnyType CreateAnyType<T>(T value, DataType dataType)
 		{
-			AnyTypeFactory AnyTypeFactory;
-			_AnyTypeFactoryMethods.TryGetValue(dataType, out AnyTypeFactory);
+			AnyTypeFactory factory;
+			_AnyTypeFactoryMethods.TryGetValue(dataType, out factory);
 			// The lookup is keyed by data type, but the cast only succeeds when T is exactly the
 			// value type registered for it. A missing entry leaves the factory null, and a
 			// mismatched T also gives null. Both cases end in NotSupportedException. For example,
 			// CreateAnyType(5, DataType.Ticks) fails because T is int while Ticks is registered
 			// for long. Tag values must also be passed typed as IWinccTagValue, not as a concrete
 			// class.
-			var anyTypeFactory = AnyTypeFactory as AnyTypeFactory<T>;
+			var anyTypeFactory = factory as AnyTypeFactory<T>;
 
 			if (anyTypeFactory == null)
 				throw new NotSupportedException();
@@ -293,12 +293,12 @@ namespace Siemens.ProcessHistorian.Common.Data
 
 		public static IAnyType CreateAnyType<T>(T value)
 		{
-			AnyTypeFactory AnyTypeFactory;
+			AnyTypeFactory factory;
 			// The lookup uses only the CLR type, so each type maps to one default data type: long
 			// gives Int64, sbyte gives SByte, byte[] gives ByteArray. Types that are not
 			// registered, such as char or decimal, throw NotSupportedException.
-			_DefaultAnyTypeFactoryMethods.TryGetValue(typeof(T).FullName, out AnyTypeFactory);
-			var anyTypeFactory = AnyTypeFactory as AnyTypeFactory<T>;
+			_DefaultAnyTypeFactoryMethods.TryGetValue(typeof(T).FullName, out factory);
+			var anyTypeFactory = factory as AnyTypeFactory<T>;
 
 			if (anyTypeFactory == null)
 				throw new NotSupportedException();

@@ -10,9 +10,9 @@ namespace Siemens.ProcessHistorian.Common.Data
         private ClientId DataSourceSystemId { get { return _DataSourceSystemId; } }
         private ClientId DataSourceNodeId { get { return _DataSourceNodeId; } }
 
-        public DataSourceId(ClientId dataSourceSystemId, ClientId DataSourceNodeId) {
+        public DataSourceId(ClientId dataSourceSystemId, ClientId dataSourceNodeId) {
             _DataSourceSystemId = dataSourceSystemId;
-            _DataSourceNodeId = DataSourceNodeId;
+            _DataSourceNodeId = dataSourceNodeId;
         }
 
         /// <summary>

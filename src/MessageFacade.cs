@@ -313,15 +313,15 @@ namespace Siemens.ProcessHistorian.Common.Data
         /// </summary>
         private string GetAlarmText(int index)
         {
-            IDictionary<int, string> val;
-            if (!_DtoHmiLoggedAlarmState.AlarmTexts.TryGetValue(index, out val))
+            IDictionary<int, string> alarmTexts;
+            if (!_DtoHmiLoggedAlarmState.AlarmTexts.TryGetValue(index, out alarmTexts))
             {
                 // No texts exist for this slot in any language.
                 return null;
             }
             string alarmText;
             // If the slot exists but has no entry for this language, alarmText stays null.
-            val.TryGetValue(_Lcid, out alarmText);
+            alarmTexts.TryGetValue(_Lcid, out alarmText);
             return alarmText;
         }
 
@@ -484,7 +484,7 @@ namespace Siemens.ProcessHistorian.Common.Data
         /// </summary>
         public string GetTypeOfProperty(string propertyName)
         {
-            var result = CreatePropertyTypeMapping().FirstOrDefault(propertyTypMap => propertyTypMap.Key == propertyName).Value;
+            var result = CreatePropertyTypeMapping().FirstOrDefault(mapping => mapping.Key == propertyName).Value;
             return string.IsNullOrEmpty(result) ? string.Empty : result;
         }
     }

@@ -20,26 +20,26 @@ namespace Siemens.ProcessHistorian.Common.Data
 
             // Trailing zeros are padding and must be stripped before decoding, or they would
             // decode as extra NUL characters and fail the length check.
-            string convertedStrig = new UTF8Encoding(false, true).GetString(value.RemoveEndingZeros());
+            string convertedString = new UTF8Encoding(false, true).GetString(value.RemoveEndingZeros());
 
             // only one chracter allowed ==> check if length is one and string one unicode character
-            if (convertedStrig.Length < 1 || convertedStrig.Length > 2)
+            if (convertedString.Length < 1 || convertedString.Length > 2)
             {
                 throw new ArgumentOutOfRangeException("value");
             }
 
-            if (convertedStrig.Length == 1)
+            if (convertedString.Length == 1)
             {
                 // cannot be surrogate too
-                if (char.IsSurrogate(convertedStrig[0]))
+                if (char.IsSurrogate(convertedString[0]))
                 {
                     throw new ArgumentOutOfRangeException("value");
                 }
             }
 
-            if (convertedStrig.Length == 2)
+            if (convertedString.Length == 2)
             {
-                if (!char.IsHighSurrogate(convertedStrig[0]) || !char.IsLowSurrogate(convertedStrig[1]))
+                if (!char.IsHighSurrogate(convertedString[0]) || !char.IsLowSurrogate(convertedString[1]))
                 {
                     throw new ArgumentOutOfRangeException("value");
                 }

@@ -392,7 +392,7 @@ namespace Siemens.ProcessHistorian.Common.Data.GenericValues
         public static readonly string SelectStatementColumnList =
             string.Join(",", _ColumnValueHandlers.Select(e => e._ColumnNameWithinBracket).ToArray());
 
-        protected delegate object GetWritableAnyTypeValueHandler(IAnyType genericValue);
+        protected delegate object GetWritableAnyTypeValueHandler(IAnyType anyType);
         protected delegate object GetWritableGenericValueValueHandler(IGenericValue genericValue);
         protected delegate IAnyType ReadAnyTypeValueHandler(object value);
         protected delegate void ReadGenericValueValueHandler(IGenericValue genericValue, object value);

@@ -28,7 +28,7 @@ namespace Siemens.ProcessHistorian.Common.Data.GenericValues
       _ReadAnyTypeValueHandler = (value) => CommonDataFactory.CreateAnyType(tableTypeToType(value), columnDataType);
       // On write, the value is taken out as T, so a generic value whose stored type cannot be read
       // as T fails here rather than at the database.
-      _GetWritableAnyTypeValueHandler = (genericValue) => typeToTableType(genericValue.GetValue<T>());
+      _GetWritableAnyTypeValueHandler = (anyType) => typeToTableType(anyType.GetValue<T>());
       // This may be null, because the parameter is optional.
       _ReadPostProcessor = readPostProcessor;
     }
